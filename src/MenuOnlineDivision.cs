@@ -113,7 +113,7 @@ public class MenuOnlineDivision : MonoBehaviour {
 
 		// Points are submitted to the leaderboard on every opening while signed in.
 		if (PlayGameServices.isSignedIn()){
-			PlayGameServices.submitScore("LEADERBOARD_ID_POINTS", (long)OpcoesDeJogo.Instance.pontos, string.Empty);
+			PlayGameServices.submitScore("LEADERBOARD_POINTS_ID", (long)OpcoesDeJogo.Instance.pontos, string.Empty);
 		}
 	}
 

@@ -39,7 +39,7 @@ public class MenuStats : MonoBehaviour
 			
 			// The scores arrive later through GPGManager.loadScoresSucceededEvent, not as a return
 			// value.
-			PlayGameServices.loadScoresForLeaderboard("YOUR_LEADERBOARD_ID", GPGLeaderboardTimeScope.AllTime, false, false);
+			PlayGameServices.loadScoresForLeaderboard("LEADERBOARD_POINTS_ID", GPGLeaderboardTimeScope.AllTime, false, false);
 		}	
 		else
 		{
@@ -71,7 +71,7 @@ public class MenuStats : MonoBehaviour
 		// from P31Prefs. The keys must match the ones the writers use.
 		TotalPoints.text = ES2.Load<int>("pinhockey.txt?tag=pontos").ToString();
 		
-		HigherDivision.text = ES2.Load<int>("pinhockey.txt?tag=MaiorDivisao").ToString();
+		HigherDivision.text = ES2.Load<int>("pinhockey.txt?tag=DivisaoAtual").ToString();
 		
 		MPVictories.text = P31Prefs.getInt("partidasGanhasMP").ToString();
 		

@@ -222,6 +222,7 @@ public void onRoomConnectedEvent( GPGRoom room, GPGRoomUpdateStatus status )
 		AnimaPrompts.Instance.qualPrompt = "OponenteDesconectou";
 		AnimaPrompts.Instance.PoePrompt();
 		
+		Desabilita();
 		Retry();
 	}
 
@@ -312,6 +313,7 @@ void onRealTimeMessageReceivedEvent( string senderParticipantId, byte[] data )
 		
 		nomeGCP2.text = s;
 		
+		deserializer.DeserializeString();
 		fase = deserializer.DeserializeString();
 		
 		// Started once per received message; more than one message would start more countdowns.
@@ -478,7 +480,7 @@ void onRealTimeMessageReceivedEvent( string senderParticipantId, byte[] data )
 				
 				if (PlayGameServices.isSignedIn())
 				{
-				PlayGameServices.submitScore("YOUR_LEADERBOARD_ID", OpcoesDeJogo.Instance.pontos, string.Empty);
+				PlayGameServices.submitScore("LEADERBOARD_POINTS_ID", OpcoesDeJogo.Instance.pontos, string.Empty);
 				}
 				
 				

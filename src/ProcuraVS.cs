@@ -28,11 +28,42 @@ public class ProcuraVS : MonoBehaviour {
 	}
 
 	void OnEnable(){
-
+		GPGMultiplayerManager.onRoomConnectedEvent+=onRoomConnectedEvent;
+		GPGMultiplayerManager.onRealTimeMessageReceivedEvent+=onRealTimeMessageReceivedEvent;
+		GPGMultiplayerManager.onDisconnectedFromRoomEvent+=onDisconnectedFromRoomEvent;
 	}
 	void OnDisable(){
 		perderPontos=0;
 		CancelInvoke("CronometroInicio");
+		GPGMultiplayerManager.onRoomConnectedEvent-=onRoomConnectedEvent;
+		GPGMultiplayerManager.onRealTimeMessageReceivedEvent-=onRealTimeMessageReceivedEvent;
+		GPGMultiplayerManager.onDisconnectedFromRoomEvent-=onDisconnectedFromRoomEvent;
+	}
+	/// <summary>
+	/// Only a friend challenge is this script's; the division search has its own handlers. The profile
+	/// is sent in the order receivedRawData reads it.
+	/// </summary>
+	void onRoomConnectedEvent(GPGRoom room,GPGRoomUpdateStatus status){
+		if(!OpcoesDeJogo.Instance.CHALLENGE)return;
+		if(status!=GPGRoomUpdateStatus.Ok){
+			matchmakerFailed(status.ToString());
+			return;
+		}
+		matchmakerFoundMatch(2);
+		UnitySerializer ser=new UnitySerializer();
+		ser.Serialize(OpcoesDeJogo.Instance.SorteioServer);
+		ser.Serialize(OpcoesDeJogo.Instance.pontos);
+		ser.Serialize(OpcoesDeJogo.Instance.TIMEP1);
+		ser.Serialize(ES2.Load<int>(Funcoes.dataPath+"tag=skill1"));
+		ser.Serialize(ES2.Load<int>(Funcoes.dataPath+"tag=skill2"));
+		ser.Serialize(ES2.Load<int>(Funcoes.dataPath+"tag=skill3"));
+		ser.Serialize(ES2.Load<int>(Funcoes.dataPath+"tag=skill4"));
+		ser.Serialize(PlayerPrefs.GetString("nomeGC"));
+		ser.Serialize(levelName);
+		GPGMultiplayer.sendReliableRealtimeMessageToAll(ser.ByteArray);
+	}
+	void onDisconnectedFromRoomEvent(){
+		if(OpcoesDeJogo.Instance.CHALLENGE)playerDisconnected("");
 	}
 	void matchmakerFailed(string error){
 		perderPontos=0;
@@ -136,7 +167,7 @@ public class ProcuraVS : MonoBehaviour {
 	}
 	
 	void onRealTimeMessageReceivedEvent(string senderParticipantId,byte[] data){
-		receivedRawData(senderParticipantId,data);
+		if(OpcoesDeJogo.Instance.CHALLENGE)receivedRawData(senderParticipantId,data);
 	}
 
 	IEnumerator IniciaJogo(){
