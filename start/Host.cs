@@ -49,7 +49,6 @@ public static class Host
 		HZInterstitialAd.available = true;
 		HZInterstitialAd.shows = 0;
 		HZInterstitialAd.listener = null;
-		AGPermissions.revoked.Clear();
 		OpcoesDeJogo.Instance = null;
 		levels.Clear();
 		Engine.layOut = level => { levels.Add(level); print("level " + level); Scenes.LayOut(level); };

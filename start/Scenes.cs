@@ -64,6 +64,8 @@ public static class Scenes
 			Obj("Bola" + i + "Valor");
 			for (int s = 1; s <= 4; s++) { Obj("S" + s + "B" + i); Obj("S" + s + "B" + i + "P2"); }
 		}
+		foreach (var name in new[] { "MenuStatsSeloCor", "MenuDisivionSeloCor", "SeloOP" }) Obj(name, typeof(CoresDivisions));
+		for (int i = 1; i <= 4; i++) Obj("botaoSkill" + i, typeof(CompraSkill));
 		foreach (var team in Teams)
 		{
 			var shop = Obj(team);
@@ -72,6 +74,13 @@ public static class Scenes
 			Child(Obj(team + "TOUR", typeof(EscolheTime)), "Cadeado");
 		}
 		Fill();
+		Hide("notifBrasil", "notifEuropa", "notifMundo", "promptBusca", "promptRetry", "promptSkillsAdversario", "promptEsperaInicio");
+	}
+
+	/// <summary>What the scene shows only when the game scales it in.</summary>
+	static void Hide(params string[] names)
+	{
+		foreach (var name in names) GameObject.Find(name).transform.localScale = Vector3.zero;
 	}
 
 	static void Match()
@@ -97,6 +106,7 @@ public static class Scenes
 		bola.GetComponent<Jogo>().cam = cam.transform;
 		bola.GetComponent<JogoVS>().cam = cam.transform;
 		Fill();
+		Hide("promptWin", "promptLose", "promptCampeao", "promptSemDinheiro", "promptPause", "lentePrompt", "fundoPrompt", "NGUIgoldenGoal", "NGUIgoal", "NGUIfora", "frasePerdeu", "promptTutorial");
 	}
 
 	/// <summary>Fills each script's unset references: an object of that name if the scene has one, a script of

@@ -40,5 +40,5 @@ public abstract class GameTest : IDisposable
 	protected static string Saved(string tag) { return ES2.Load<string>("pinhockey.txt?tag=" + tag); }
 	protected static OpcoesDeJogo Opcoes { get { return OpcoesDeJogo.Instance; } }
 
-	public void Dispose() { Engine.Reset(); Directory.Delete(dir, true); }
+	public void Dispose() { Engine.Reset(); DeadMosquito.AndroidGoodies.AGPermissions.revoked.Clear(); Directory.Delete(dir, true); }
 }
