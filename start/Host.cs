@@ -19,7 +19,7 @@ public static class Host
 	public static Action<string> print = Console.WriteLine;
 
 	public static readonly string Help = string.Join("\n",
-		"send OBJECT METHOD [ARG]   a tap or a scene button's message to an object's scripts",
+		"send OBJECT METHOD [ARG]   a tap or a scene button's message to an object's scripts (UI_Root: \"UI Root\")",
 		"menu NAME                  open a menu through ControlaMenus",
 		"match LEVEL TEAM1 TEAM2    start a CPU match as the cup screen would",
 		"wait SECONDS | key KEY | drag DEGREES",
@@ -63,7 +63,15 @@ public static class Host
 
 	static GameObject Find(string name)
 	{
-		return GameObject.Find(name) ?? throw new ArgumentException("no object named " + name);
+		return GameObject.Find(name) ?? GameObject.Find(name.Replace('_', ' ')) ?? throw new ArgumentException("no object named " + name);
+	}
+
+	/// <summary>A tap: the button's handler is the object's enabled script that has the method (a CPU match's
+	/// Jogo, an online match's JogoVS); with none enabled, every script that has it.</summary>
+	static void Send(GameObject g, string method, object arg)
+	{
+		var active = g.GetComponents<MonoBehaviour>().Where(m => m.enabled).ToList();
+		if (!active.Any(m => Engine.Call(m, method, arg))) g.SendMessage(method, arg);
 	}
 
 	static void ToScripts(string method, object arg)
@@ -79,7 +87,7 @@ public static class Host
 		string rest = string.Join(" ", w.Skip(1));
 		switch (w[0])
 		{
-			case "send": Find(w[1]).SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
+			case "send": Send(Find(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
 			case "menu": ControlaMenus.Instance.menuNovo = rest; ControlaMenus.Instance.TrocaMenus(); break;
 			case "match":
 				OpcoesDeJogo.Instance.TIMEP1 = w[2];

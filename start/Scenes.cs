@@ -98,6 +98,8 @@ public static class Scenes
 		var ui = Obj("UI Root", typeof(GameplayNGUI), typeof(PauseNGUI));
 		ui.GetComponent<GameplayNGUI>().precoExtratime = 50;
 		ui.GetComponent<GameplayNGUI>().precoContinue = 100;
+		ui.GetComponent<GameplayNGUI>().promptPerdeu = Obj("promptLose");
+		ui.GetComponent<GameplayNGUI>().promptGanhou = Obj("promptWin");
 		foreach (var name in new[] { "BotaoNext", "BotaoQuit", "BotaoExtratime", "BotaoContinue", "BotaoCampeao" }) Obj(name, typeof(GameplayNGUIControle));
 		Obj("TravaCamera", typeof(TravaCamera));
 		Obj("Torcida", typeof(Torcida)).tag = "Torcida";
