@@ -133,8 +133,8 @@ public class PauseNGUI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Pausa is called only when the app regains focus (pauseStatus false), and only if the match
-	/// has not ended.
+	/// Pausa is called only when the app regains focus (pauseStatus false), and only if a CPU match
+	/// has not ended; an online match goes back to the menu instead.
 	/// </summary>
 	void OnApplicationPause (bool pauseStatus) {
 	
@@ -142,7 +142,7 @@ public class PauseNGUI : MonoBehaviour {
 		
 		}else{
 
-			if (jogo.acabou != 1){
+			if (jogo.acabou != 1 && OpcoesDeJogo.Instance.CPU){
 		
 			Pausa();
 			}
