@@ -235,6 +235,8 @@ public class MenuTests : GameTest
 		Run("wait 0.2");
 		Assert.Equal("170", Text("AtualizaMoedas"));
 		Assert.Equal("170", Saved("moedas"));
+		Restart();
+		Assert.Equal("170", Text("AtualizaMoedas"));
 		Assert.Equal(0, Scale("MenuInicialNotificacoes"));
 		P31Prefs.setInt("qtdAchievements", 3);
 		Run("send MenuInicial AtualizaAchievements", "wait 0.5");
