@@ -10,7 +10,7 @@ using Xunit;
 
 public abstract class GameTest : IDisposable
 {
-	readonly string dir = Path.Combine(Path.GetTempPath(), "pinhockey-" + Guid.NewGuid());
+	readonly string dir = Path.Combine(Path.GetTempPath(), "save-" + Guid.NewGuid());
 	protected readonly List<string> output = new List<string>();
 
 	/// <summary>A player past the tutorial, with the values a first launch writes.</summary>
