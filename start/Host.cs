@@ -136,11 +136,8 @@ public static class Host
 		Engine.EndFrame();
 	}
 
-	static GameObject Touch(string name)
-	{
-		var g = GameObject.Find(name) ?? Scenes.Obj(name);
-		return g;
-	}
+	/// <summary>The object the ball touches; one the scene lacks is made, as a collider of that name.</summary>
+	static GameObject Touch(string name) { return GameObject.Find(name) ?? Scenes.Obj(name); }
 
 	/// <summary>Typed fields: i:INT f:FLOAT s:TEXT (s:a_b gives "a b"), v:X,Y,Z, q:X,Y,Z,W.</summary>
 	public static byte[] Message(IEnumerable<string> fields)
