@@ -130,6 +130,21 @@ namespace UnityEngine
 		internal static void EndFrame() { keysUp.Clear(); axes.Clear(); }
 	}
 
+	/// <summary>The plain files the stand-ins keep: a key=value line per key.</summary>
+	internal static class KeyValueFile
+	{
+		public static Dictionary<string, string> Read(string path)
+		{
+			return File.Exists(path) ? File.ReadAllLines(path).Where(l => l.Contains('=')).ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1)) : new Dictionary<string, string>();
+		}
+
+		public static void Write(string path, Dictionary<string, string> values)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
+			File.WriteAllLines(path, values.Select(p => p.Key + "=" + p.Value));
+		}
+	}
+
 	/// <summary>Kept as key=value lines in PlayerPrefs.txt under Application.persistentDataPath.</summary>
 	public static class PlayerPrefs
 	{
@@ -144,7 +159,7 @@ namespace UnityEngine
 				if (values == null || loadedFrom != File)
 				{
 					loadedFrom = File;
-					values = System.IO.File.Exists(File) ? System.IO.File.ReadAllLines(File).Where(l => l.Contains('=')).ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1)) : new Dictionary<string, string>();
+					values = KeyValueFile.Read(File);
 				}
 				return values;
 			}
@@ -156,11 +171,7 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
 		public static void SetString(string key, string value) { Values[key] = value; Save(); }
-		public static void Save()
-		{
-			Directory.CreateDirectory(Application.persistentDataPath);
-			System.IO.File.WriteAllLines(File, Values.Select(p => p.Key + "=" + p.Value));
-		}
+		public static void Save() { KeyValueFile.Write(File, Values); }
 	}
 
 	public static class Application

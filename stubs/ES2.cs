@@ -18,25 +18,19 @@ public static class ES2
 		return (file, tag);
 	}
 
-	static Dictionary<string, string> Read(string file)
-	{
-		return File.Exists(file) ? File.ReadAllLines(file).Where(l => l.Contains('=')).ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1)) : new Dictionary<string, string>();
-	}
-
 	public static void Save<T>(T value, string path)
 	{
 		var (file, tag) = Parse(path);
-		var tags = Read(file);
+		var tags = KeyValueFile.Read(file);
 		tags[tag] = Convert.ToString(value, CultureInfo.InvariantCulture);
-		Directory.CreateDirectory(Path.GetDirectoryName(file));
-		File.WriteAllLines(file, tags.Select(p => p.Key + "=" + p.Value));
+		KeyValueFile.Write(file, tags);
 	}
 
 	/// <summary>A tag never saved loads as 0 or empty.</summary>
 	public static T Load<T>(string path)
 	{
 		var (file, tag) = Parse(path);
-		if (!Read(file).TryGetValue(tag, out var text)) return typeof(T) == typeof(string) ? (T)(object)"" : default(T);
+		if (!KeyValueFile.Read(file).TryGetValue(tag, out var text)) return typeof(T) == typeof(string) ? (T)(object)"" : default(T);
 		return (T)Convert.ChangeType(text, typeof(T), CultureInfo.InvariantCulture);
 	}
 
@@ -44,7 +38,7 @@ public static class ES2
 	public static bool Exists(string path)
 	{
 		var (file, tag) = Parse(path);
-		return tag == null ? File.Exists(file) : Read(file).ContainsKey(tag);
+		return tag == null ? File.Exists(file) : KeyValueFile.Read(file).ContainsKey(tag);
 	}
 
 	public static byte[] LoadRaw(string path)

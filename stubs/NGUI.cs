@@ -2,7 +2,6 @@
 // localization table, read from the game's Localization.txt (key=text lines).
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 
 public class UIAtlas { public string name; }
@@ -55,7 +54,7 @@ public static class Localization
 		if (table == null)
 		{
 			var file = Path.Combine(System.AppContext.BaseDirectory, "Localization.txt");
-			table = File.ReadAllLines(file).Where(l => l.Contains('=')).ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1));
+			table = KeyValueFile.Read(file);
 		}
 		return table.TryGetValue(key, out var text) ? text : key;
 	}
