@@ -54,11 +54,12 @@ public class CamMoveVS : MonoBehaviour {
 
 	/// <summary>
 	/// On the waiting side: "OK" when the opponent passed the turn, so this side shoots now; after an own
-	/// goal, the shooter's number, who keeps the turn.
+	/// goal, the shooter's number, who keeps the turn. Either way the own goal seen here is settled.
 	/// </summary>
 	public void Vira (string quem) {
 		jogador = quem == "OK" ? jogo.meuJogador : int.Parse(quem);
 		jogo.jogador = jogador;
+		jogo.golContra = 0;
 		vira = 1;
 		if (jogador == jogo.meuJogador) jogo.MostraGUI();
 	}

@@ -317,6 +317,7 @@ public class Jogo : MonoBehaviour {
 				if(opcoes.CPU == true){
 					
 					if(jogador == 1 && iniciaAnimacoes == 1){
+						NGUIchute.gameObject.GetComponent<Collider>().enabled = true;
 						NGUIplacarTimeP1Marcacao.GetComponent<UISprite>().enabled = true;
 						NGUIplacarTimeCPUMarcacao.GetComponent<UISprite>().enabled = false;
 						if(ES2.Load<int>("pinhockey.txt?tag=tutorial") != 1){

@@ -1833,8 +1833,8 @@ public class JogoVS : MonoBehaviour
         audioGol.volume = 0.4f;
         audioGol.Play();
 
-        NGUIflagWin1.spriteName = "TIME-" + OpcoesDeJogo.Instance.TIMEP1;
-        NGUIflagWin2.spriteName = "TIME-" + OpcoesDeJogo.Instance.TIMECPU;
+        NGUIflagWin1.spriteName = "TIME-" + (meuJogador == 1 ? OpcoesDeJogo.Instance.TIMEP1 : OpcoesDeJogo.Instance.TIMECPU);
+        NGUIflagWin2.spriteName = "TIME-" + (meuJogador == 1 ? OpcoesDeJogo.Instance.TIMECPU : OpcoesDeJogo.Instance.TIMEP1);
         NGUIPlacarWin.text = golsP1 + " X " + golsP2;
         NGUIpointsWin.text = "+" + OpcoesDeJogo.Instance.ODpontos.ToString() + " " + Localization.Get("Points2");
         PrizeValorWinVS.GetComponent<UILabel>().text = "+" + OpcoesDeJogo.Instance.ODpremio.ToString();
@@ -1909,7 +1909,7 @@ public class JogoVS : MonoBehaviour
 
     void OnApplicationPause(bool paused)
     {
-        if (!OpcoesDeJogo.Instance.CPU && acabou != 1)
+        if (!OpcoesDeJogo.Instance.CPU && acabou != 1 && jaPerdeu != 1)
         {
             jaPerdeu = 1;
 

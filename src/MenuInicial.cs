@@ -96,7 +96,6 @@ public class MenuInicial : MonoBehaviour {
 		OpcoesDeJogo.Instance.CHALLENGE = false;
 		OpcoesDeJogo.Instance.MULTIPLAYER = false;
 		OpcoesDeJogo.Instance.SERVER = false;
-		OpcoesDeJogo.Instance.SorteioServer = 0;
 		OpcoesDeJogo.Instance.CPU = true;
 
 		AtualizaNomeGC.Instance.Retira();

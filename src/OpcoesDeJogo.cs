@@ -18,10 +18,13 @@ public class OpcoesDeJogo : MonoBehaviour {
 	public int ODaposta = 10, ODpremio = 20, ODpontos = 20, ODpontosDerrota = 10;
 
 	/// <summary>
-	/// The same rule the opponent's division follows: 10 less one per 100 points, 10 at 0 points.
+	/// The same rule the opponent's division follows: 10 less one per 100 points, 10 at 0 points, and
+	/// the top division, 1, from 900 points on.
 	/// </summary>
 	public int divisao {
 		get {
+			if (pontos >= 900)
+				return 1;
 			if (pontos > 0)
 				return (int) (10 - Mathf.Floor(pontos/100));
 			return 10;

@@ -120,8 +120,8 @@ public class PauseNGUI : MonoBehaviour {
 
 	void Update () {
 		
-		// Escape toggles pause, but not once acabou is 1.
-		if(Input.GetKeyUp(KeyCode.Escape) && jogo.acabou != 1) {
+		// Escape toggles pause in a CPU match, but not once acabou is 1.
+		if(Input.GetKeyUp(KeyCode.Escape) && jogo.acabou != 1 && OpcoesDeJogo.Instance.CPU) {
 			if (pausado){
 				Resume();
 			}

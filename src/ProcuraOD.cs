@@ -49,6 +49,7 @@ public class ProcuraOD : MonoBehaviour {
 	public void IniciaBuscaIOS()
 	{
 		perderPontos = 0;
+		jaPerdeu = 0;
 		OpcoesDeJogo.Instance.CHALLENGE = false;
 		tempo = 60;
 		tempoInicio = 5;
@@ -156,6 +157,7 @@ public void playerConnected( string playerId )
 public void onRoomConnectedEvent( GPGRoom room, GPGRoomUpdateStatus status )
 {
 	perderPontos = 1;
+	CancelInvoke("Cronometro");
 	iTween.ScaleTo(promptBusca,iTween.Hash("scale",new Vector3(0,0,1),"time",0.5f,"easeType","easeInBack"));
 	OpcoesDeJogo.Instance.MULTIPLAYER = true;
 	
@@ -472,6 +474,7 @@ void onRealTimeMessageReceivedEvent( string senderParticipantId, byte[] data )
 				tempoInicio = 5;
 				Loading.Instance.ReduzLoading();
 				desconectou = 1;
+				Desabilita();
 				
 				//ANALYTICS
 				Prime31.P31Prefs.setInt("partidasPerdidasMP",Prime31.P31Prefs.getInt("partidasPerdidasMP")+1);

@@ -78,6 +78,10 @@ public class MatchTests : GameTest
 		Assert.Equal(0, Get<AudioSource>("audioChute").plays);
 		Run("wait 1");
 		Assert.Equal(1, Get<AudioSource>("audioChute").plays);
+		Run("wait 10");
+		Assert.Equal(2, Get<AudioSource>("audioChute").plays);
+		Assert.Equal(1, Jogo.jogador);
+		Assert.True(ColliderOn("NGUIchute"));
 	}
 
 	[Fact]

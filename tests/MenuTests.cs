@@ -200,6 +200,11 @@ public class MenuTests : GameTest
 		Run("menu MenuInicial", "menu MenuOnlineDivision", "wait 1.2");
 		Assert.Equal(1, Get<ParticleEmitter>("particulas").emitted);
 		Assert.Equal(1, P31Prefs.getInt("qtdAchievements"));
+		Start(With("pontos=1200"));
+		Run("menu MenuOnlineDivision", "wait 1.2");
+		Assert.Equal("1", Text("MenuDisivionSeloNumero"));
+		Run("menu MenuStats", "wait 0.1");
+		Assert.Equal("1", Text("HigherDivision"));
 	}
 
 	[Theory]

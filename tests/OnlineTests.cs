@@ -120,12 +120,17 @@ public class OnlineTests : GameTest
 		Run("room message s:AdicionaFogo s:149");
 		Assert.Equal(1, Jogo.fogoCopia.GetComponent<ParticleSystem>().plays);
 		Assert.Equal(0, Scale("tempoChuteOP"));
+		Run("trigger Gol1", "room message s:GolContra s:1", "wait 3.5");
+		Assert.Equal(1, Jogo.jogador);
 		Run("room message s:Vira", "wait 0.6");
 		Assert.Equal(2, Jogo.jogador);
 		Assert.True(Scale("NGUIchute") > 0.9f);
 		Run("send Bola Chute");
 		Assert.Contains("AdicionaFogo", Sent());
 		Assert.True(Get<Rigidbody>("Bola").velocity.z < 0);
+		Run("wait 4");
+		Assert.Contains("Vira", Sent());
+		Assert.Equal(1, Jogo.jogador);
 	}
 
 	[Fact]
@@ -194,11 +199,14 @@ public class OnlineTests : GameTest
 	[Fact]
 	public void WhenTheOpponentLeavesItIsAWin()
 	{
-		Online(-1);
+		Online(100000);
 		Begin();
 		Run("room disconnected", "wait 3");
 		Assert.Equal(1, Scale("NGUIHasLeft"));
 		Assert.True(Scale("promptWin") > 0.9f);
+		Assert.Equal("Rival", Text("NGUINomeGCP1Win"));
+		Assert.Equal("TIME-Espanha", Jogo.NGUIflagWin1.spriteName);
+		Assert.Equal("TIME-Italia", Jogo.NGUIflagWin2.spriteName);
 		Assert.Equal("110", Saved("moedas"));
 		Assert.Equal(1, Jogo.acabou);
 	}
@@ -208,6 +216,9 @@ public class OnlineTests : GameTest
 	{
 		Online(-1);
 		Begin();
+		Run("key Escape", "wait 0.6");
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(AudioListener.pause);
 		Run("trigger Gol1", "wait 1", "pause");
 		Assert.Equal("110", Saved("pontos"));
 		Assert.Equal("leaveRoom", GPGMultiplayer.requests.Last());
@@ -215,5 +226,8 @@ public class OnlineTests : GameTest
 		Run("resume");
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.Equal(1, Time.timeScale);
+		Assert.False(AudioListener.pause);
+		Assert.Equal("110", Saved("pontos"));
+		Assert.Equal(1, P31Prefs.getInt("partidasPerdidasMP"));
 	}
 }

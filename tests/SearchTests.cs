@@ -26,8 +26,8 @@ public class SearchTests : GameTest
 	{
 		Search();
 		Assert.Equal("room", GPGMultiplayer.requests.Last());
-		Run("wait 3.1");
-		Assert.Equal("57", Text("tempoBusca"));
+		Run("wait 57.1");
+		Assert.Equal("3", Text("tempoBusca"));
 		Run("room connected");
 		var profile = Sent();
 		Assert.Equal(Opcoes.SorteioServer, profile.DeserializeInt());
@@ -52,6 +52,7 @@ public class SearchTests : GameTest
 		Assert.True(Scale("promptEsperaInicio") > 0.9f);
 		Assert.Equal(4, Get<AudioSource>("beep").plays);
 		Assert.True(Get<AudioSource>("Musica").volume < 0.5f);
+		Assert.Equal("3", Text("tempoBusca"));
 		Run("wait 1");
 		Assert.Equal("Noite", Application.loadedLevelName);
 		Assert.True(Opcoes.MULTIPLAYER);
@@ -119,6 +120,12 @@ public class SearchTests : GameTest
 		Assert.Equal(0, Scale("MenuDisivionSelo"));
 		Run("pause");
 		Assert.Equal(1, P31Prefs.getInt("partidasPerdidasMP"));
+		GPGMultiplayer.outbox.Clear();
+		Run("menu MenuInicial", "menu MenuOnlineDivision", "send ProcuraOD IniciaBuscaIOS", "room connected");
+		Assert.NotEqual(0, Sent().DeserializeInt());
+		Assert.Equal("80", Saved("moedas"));
+		Run("pause");
+		Assert.Equal(2, P31Prefs.getInt("partidasPerdidasMP"));
 	}
 
 	[Fact]
