@@ -19,17 +19,19 @@ public static class Host
 	public static Action<string> print = Console.WriteLine;
 
 	public static readonly string Help = string.Join("\n",
-		"send OBJECT METHOD [ARG]   a tap or a scene button's message to an object's scripts (UI_Root: \"UI Root\")",
+		"send OBJECT METHOD [ARG]   a tap or a scene button's message to an object's scripts (UI_Root: \"UI Root\");",
+		"                           none where the object's collider is off",
 		"menu NAME                  open a menu through ControlaMenus",
 		"match LEVEL TEAM1 TEAM2    start a CPU match as the cup screen would",
 		"wait SECONDS | key KEY | drag DEGREES",
-		"show OBJECT                an object's scale, position and widgets",
+		"show OBJECT[/CHILD]        an object's scale, position and widgets",
 		"trigger OBJECT | hit OBJECT [SPEED]   the ball enters a trigger or hits an object",
 		"pause | resume | quit      leave or come back to the app, or quit it",
 		"signin ID NAME | signout | score BOARD PLAYER VALUE",
 		"room connected|failed|disconnected | room message i:1 f:0.5 s:text ...",
 		"sent                       the messages the game sent since the last look",
-		"ad STATE | ad none | revoke PERMISSION");
+		"ad STATE | ad none | revoke PERMISSION   (ad STATE shows the sound volume after it)");
+	static int adsShown, adsFetched;
 
 	/// <summary>Opens the menu scene with the save and prefs files of the folder given.</summary>
 	public static void Start(string saveFolder)
@@ -49,6 +51,8 @@ public static class Host
 		HZInterstitialAd.available = true;
 		HZInterstitialAd.shows = 0;
 		HZInterstitialAd.listener = null;
+		adsShown = 0;
+		adsFetched = HZIncentivizedAd.fetches;
 		OpcoesDeJogo.Instance = null;
 		levels.Clear();
 		Engine.layOut = level => { levels.Add(level); print("level " + level); Scenes.LayOut(level); };
@@ -61,9 +65,13 @@ public static class Host
 		for (float t = 0; t < seconds - 0.0001f; t += Frame) Engine.Step(Frame);
 	}
 
+	/// <summary>An object by name, or a child by path (BrasilTOUR/Cadeado).</summary>
 	static GameObject Find(string name)
 	{
-		return GameObject.Find(name) ?? GameObject.Find(name.Replace('_', ' ')) ?? throw new ArgumentException("no object named " + name);
+		var path = name.Split('/');
+		var g = GameObject.Find(path[0]) ?? GameObject.Find(path[0].Replace('_', ' '));
+		foreach (var child in path.Skip(1)) g = g?.transform.Cast<Transform>().FirstOrDefault(c => c.name == child)?.gameObject;
+		return g ?? throw new ArgumentException("no object named " + name);
 	}
 
 	/// <summary>A tap: the button's handler is the object's enabled script that has the method (a CPU match's
@@ -87,7 +95,11 @@ public static class Host
 		string rest = string.Join(" ", w.Skip(1));
 		switch (w[0])
 		{
-			case "send": Send(Find(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
+			case "send":
+				var target = Find(w[1]);
+				if (target.GetComponent<Collider>() is Collider c && !c.enabled) print(target.name + ": collider off, the tap does nothing");
+				else Send(target, w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
+				break;
 			case "menu": ControlaMenus.Instance.menuNovo = rest; ControlaMenus.Instance.TrocaMenus(); break;
 			case "match":
 				OpcoesDeJogo.Instance.TIMEP1 = w[2];
@@ -127,13 +139,15 @@ public static class Host
 				break;
 			case "ad":
 				if (w[1] == "none") HZInterstitialAd.available = false;
-				else HZInterstitialAd.listener?.Invoke(w[1], "");
+				else { HZInterstitialAd.listener?.Invoke(w[1], ""); print("volume " + AudioListener.volume); }
 				break;
 			case "revoke": AGPermissions.revoked.Add(w[1]); break;
 			case "level": print("level " + Application.loadedLevelName); break;
 			default: print(Help); break;
 		}
 		Engine.EndFrame();
+		for (; adsShown < HZInterstitialAd.shows; adsShown++) print("interstitial ad shown");
+		for (; adsFetched < HZIncentivizedAd.fetches; adsFetched++) print("rewarded ad fetched");
 	}
 
 	/// <summary>The object the ball touches; one the scene lacks is made, as a collider of that name.</summary>

@@ -58,14 +58,20 @@ public static class Scenes
 		Obj("MaoTutorial0").transform.localScale = Vector3.zero;
 		var grid = Obj("UIGrid");
 		for (int i = 1; i <= 3; i++) Child(grid, "Amigo" + i);
+		var bolas = GameObject.Find("MenuBolas").GetComponent<MenuBolas>();
 		for (int i = 1; i <= 5; i++)
 		{
 			Obj("CompradoBola" + i).GetComponent<UISprite>().enabled = false;
-			Obj("Bola" + i + "Valor");
+			typeof(MenuBolas).GetField("MenuBolasValor" + i).SetValue(bolas, Obj("Bola" + i + "Valor"));
 			for (int s = 1; s <= 4; s++) { Obj("S" + s + "B" + i); Obj("S" + s + "B" + i + "P2"); }
 		}
 		foreach (var name in new[] { "MenuStatsSeloCor", "MenuDisivionSeloCor", "SeloOP" }) Obj(name, typeof(CoresDivisions));
-		for (int i = 1; i <= 4; i++) Obj("botaoSkill" + i, typeof(CompraSkill));
+		int[] precos = { 60, 70, 80, 50 };
+		for (int i = 1; i <= 4; i++)
+		{
+			Obj("botaoSkill" + i, typeof(CompraSkill)).GetComponent<CompraSkill>().valorInicial = precos[i - 1];
+			Obj("botaoValor" + i).GetComponent<UILabel>().text = precos[i - 1].ToString();
+		}
 		foreach (var team in Teams)
 		{
 			var shop = Obj(team);

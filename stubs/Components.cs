@@ -96,19 +96,23 @@ namespace UnityEngine
 		public void Play() { plays++; }
 	}
 
-	/// <summary>Plain motion: each step moves the body by its velocity and slows it by a constant drag.</summary>
+	/// <summary>Plain motion: each step moves the body by its velocity and slows it by a constant drag. A body
+	/// moved through its transform is awake until the step after the move.</summary>
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
 		public bool useGravity = true;
 		public float drag = 60;
+		Vector3 stepped;
+		bool moved;
 
 		public void AddForce(float x, float y, float z, ForceMode mode) { velocity = velocity + new Vector3(x, y, z); }
-		public bool IsSleeping() { return velocity.magnitude < 0.05f; }
+		public bool IsSleeping() { return velocity.magnitude < 0.05f && !moved && transform.position.Equals(stepped); }
 
 		internal void Step(float dt)
 		{
-			transform.position = transform.position + velocity * dt;
+			moved = !transform.position.Equals(stepped);
+			stepped = transform.position = transform.position + velocity * dt;
 			float speed = velocity.magnitude;
 			velocity = speed <= drag * dt ? Vector3.zero : velocity * ((speed - drag * dt) / speed);
 		}

@@ -134,13 +134,14 @@ public class MenuTests : GameTest
 	[Fact]
 	public void BallShopHidesOwnedPricesAndMarksTheBallInUse()
 	{
-		Start(With("contagemBolas=2", "bola1=1", "bola2=3", "bolaEmUso=3"));
+		Start(With("contagemBolas=2", "bola1=2", "bola2=4", "bolaEmUso=4"));
 		Run("menu MenuBolas", "wait 1.5");
-		Assert.Equal(0, Scale("Bola1Valor"));
-		Assert.Equal(0, Scale("Bola3Valor"));
-		Assert.True(Scale("Bola2Valor") > 0.9f);
-		Assert.False(Get<UISprite>("CompradoBola1").enabled);
-		Assert.True(Get<UISprite>("CompradoBola3").enabled);
+		var menu = Get<MenuBolas>("MenuBolas");
+		Assert.Equal(0, menu.MenuBolasValor2.transform.localScale.x);
+		Assert.Equal(0, menu.MenuBolasValor4.transform.localScale.x);
+		Assert.True(menu.MenuBolasValor1.transform.localScale.x > 0.9f);
+		Assert.False(Get<UISprite>("CompradoBola2").enabled);
+		Assert.True(Get<UISprite>("CompradoBola4").enabled);
 	}
 
 	[Fact]
@@ -153,6 +154,8 @@ public class MenuTests : GameTest
 		Assert.Equal("290", Get<UILabel>("botaoValor1").text);
 		Assert.Equal(290, Get<CompraSkill>("botaoSkill1").valorInicial);
 		Assert.Equal("110", Get<UILabel>("botaoValor4").text);
+		Assert.Equal("80", Get<UILabel>("botaoValor3").text);
+		Assert.Equal(80, Get<CompraSkill>("botaoSkill3").valorInicial);
 		Assert.Equal(0, Scale("MenuSkillCompra2"));
 		Assert.True(Scale("MenuSkillCompra1") > 0.9f);
 	}
