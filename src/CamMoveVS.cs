@@ -8,7 +8,6 @@ using UnityEngine;
 public class CamMoveVS : MonoBehaviour {
 
 	public int travaMovimento, jogador = 1, vira, ligado, gol;
-	public GameObject cubo;
 	public float distancia = 6f, altura = 2.5f;
 	private float mira;
 	private Transform bola;

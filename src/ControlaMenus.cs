@@ -19,11 +19,8 @@ public class ControlaMenus : MonoBehaviour {
 	}
 
 	public void TrocaMenus () {
-		GameObject novo = GameObject.Find(menuNovo);
-		// A name that matches no menu leaves the current one open.
-		if (novo == null) return;
 		if (menuAtual != null) GameObject.Find(menuAtual).SendMessage("TiraMenu", SendMessageOptions.DontRequireReceiver);
-		novo.SendMessage("PoeMenu", SendMessageOptions.DontRequireReceiver);
+		GameObject.Find(menuNovo).SendMessage("PoeMenu", SendMessageOptions.DontRequireReceiver);
 		menuAtual = menuNovo;
 	}
 }

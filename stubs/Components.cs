@@ -8,8 +8,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Escape, Return, Space }
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum KeyCode { Escape }
+	public enum ForceMode { Impulse, VelocityChange }
 
 	/// <summary>Position is the parent's position plus the local position; rotation is the object's own.</summary>
 	public class Transform : Component, IEnumerable
@@ -60,14 +60,14 @@ namespace UnityEngine
 		public Vector3 relativeVelocity;
 	}
 
-	/// <summary>No sound: a played source counts as playing for <c>length</c> seconds, or until stopped.</summary>
+	/// <summary>No sound: a played source counts as playing for a second, or until stopped.</summary>
 	public class AudioSource : Behaviour
 	{
-		public float volume = 1, length = 1;
+		public float volume = 1;
 		public int plays;
 		float until = -1;
 		public bool isPlaying { get { return Time.unscaledTime < until; } }
-		public void Play() { plays++; until = Time.unscaledTime + length; }
+		public void Play() { plays++; until = Time.unscaledTime + 1; }
 		public void Stop() { until = -1; }
 	}
 
@@ -77,10 +77,10 @@ namespace UnityEngine
 		public static float volume = 1;
 	}
 
+	/// <summary>No animation is drawn.</summary>
 	public class Animator : Behaviour
 	{
-		public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		public void SetBool(string name, bool value) { bools[name] = value; }
+		public void SetBool(string name, bool value) { }
 	}
 
 	public class ParticleEmitter : Behaviour
@@ -102,7 +102,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity;
 		public bool useGravity = true;
-		public float drag = 60;
+		const float drag = 60;
 		Vector3 stepped;
 		bool moved;
 
@@ -171,10 +171,9 @@ namespace UnityEngine
 
 		internal static void Reload() { values = null; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-		public static void SetString(string key, string value) { Values[key] = value; Save(); }
+		public static int GetInt(string key) { return Values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : 0; }
+		public static string GetString(string key) { return Values.TryGetValue(key, out var v) ? v : ""; }
+		public static void SetInt(string key, int value) { Values[key] = value.ToString(); Save(); }
 		public static void Save() { KeyValueFile.Write(File, Values); }
 	}
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
-public class UIAtlas { public string name; }
+public class UIAtlas { }
 
 public class UISprite : Behaviour
 {
@@ -12,8 +12,8 @@ public class UISprite : Behaviour
 	public UIAtlas atlas;
 	public float alpha = 1, fillAmount = 1;
 	public Color color = new Color(1, 1, 1, 1);
-	public int width, height;
-	public void SetDimensions(int w, int h) { width = w; height = h; }
+	/// <summary>Nothing is drawn: the size is not kept.</summary>
+	public void SetDimensions(int w, int h) { }
 }
 
 public class UILabel : Behaviour { public string text = ""; }

@@ -9,7 +9,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
 	/// <summary>The camera fade's object; its amount is 0 (clear) to 1 (black).</summary>
-	public class CameraFade : Behaviour { public float amount; public int depth; }
+	public class CameraFade : Behaviour { public float amount; }
 
 	static GameObject cameraFade;
 
@@ -105,7 +105,8 @@ public class iTween : MonoBehaviour
 		return cameraFade;
 	}
 
-	public static void CameraFadeDepth(int depth) { CameraFadeAdd().GetComponent<CameraFade>().depth = depth; }
+	/// <summary>Nothing is drawn: the fade's depth is not kept.</summary>
+	public static void CameraFadeDepth(int depth) { }
 
 	public static void CameraFadeTo(Hashtable args)
 	{

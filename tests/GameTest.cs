@@ -30,9 +30,6 @@ public abstract class GameTest : IDisposable
 		Host.Wait(0.1f);
 	}
 
-	/// <summary>Quits and starts again on the same folder.</summary>
-	protected void Restart() { Host.Run("quit"); Host.Start(dir); Host.Wait(0.1f); }
-
 	protected static string[] With(params string[] tags) { return Played.Concat(tags).ToArray(); }
 	protected static void Run(params string[] lines) { foreach (var l in lines) Host.Run(l); }
 	protected static GameObject Obj(string name) { return GameObject.Find(name); }

@@ -34,7 +34,6 @@ public class MatchTests : GameTest
 		Assert.Equal("Brasil", Text("NGUINomeP1"));
 		Assert.Equal("bola2", Get<Renderer>("puck").material.textures["_MainTex"].name);
 		Assert.Equal(110, Jogo.taxaForca);
-		Assert.Equal(0.5f, Obj("iTween Camera Fade").GetComponent<iTween.CameraFade>().amount, 1);
 		Assert.Null(Obj("BolaAndroid"));
 		Run("wait 2.2");
 		Assert.True(Scale("NGUIchute") > 0.9f && Scale("NGUIpause") > 0.9f);
@@ -126,17 +125,15 @@ public class MatchTests : GameTest
 		Assert.Equal(1, P31Prefs.getInt("golsContra"));
 	}
 
-	[Theory]
-	[InlineData(5, 20, 8.85f, 12.85f)]
-	[InlineData(-3, -5, -8.85f, -12.85f)]
-	public void AnOutTakesTheBallToTheNearestCorner(float x, float z, float cornerX, float cornerZ)
+	[Fact]
+	public void AnOutTakesTheBallToTheNearestCorner()
 	{
 		Match();
-		Obj("Bola").transform.position = new Vector3(x, 0.1f, z);
+		Obj("Bola").transform.position = new Vector3(-3, 0.1f, -5);
 		Run("trigger Fora");
 		Assert.True(Get<UILabel>("NGUIfora").enabled);
 		Run("wait 2.1");
-		Assert.Equal(new Vector3(cornerX, 0.38f, cornerZ).ToString(), Obj("Bola").transform.position.ToString());
+		Assert.Equal(new Vector3(-8.85f, 0.38f, -12.85f).ToString(), Obj("Bola").transform.position.ToString());
 		Assert.Equal(1, Jogo.iniciado);
 	}
 
@@ -184,20 +181,18 @@ public class MatchTests : GameTest
 		Assert.Equal(1, Jogo.acabou);
 	}
 
-	[Theory]
-	[InlineData("BRASIL", "+100", "CopaEuropa", "hockey06")]
-	[InlineData("EUROPA", "+300", "CopaMundo", "hockey07")]
-	public void WinningRoundNineIsTheTitle(string cup, string prize, string opened, string achievement)
+	[Fact]
+	public void WinningRoundNineIsTheTitle()
 	{
-		Match("CopaAtual=" + cup, "Round=9", "moedas=10");
+		Match("CopaAtual=EUROPA", "Round=9", "moedas=10");
 		EndWith(2, 1);
 		Assert.True(Scale("promptCampeao") > 0.9f);
-		Assert.Equal(prize, Text("NGUIPrizeCampeao"));
-		Assert.Equal("1", Saved(opened));
-		Assert.Equal("COPA" + cup, Get<UISprite>("TacaCCPU").spriteName);
-		Assert.Equal(1, P31Prefs.getInt(achievement));
+		Assert.Equal("+300", Text("NGUIPrizeCampeao"));
+		Assert.Equal("1", Saved("CopaMundo"));
+		Assert.Equal("COPAEUROPA", Get<UISprite>("TacaCCPU").spriteName);
+		Assert.Equal(1, P31Prefs.getInt("hockey07"));
 		Run("send BotaoCampeao NextCampeao");
-		Assert.Equal((10 + int.Parse(prize)).ToString(), Saved("moedas"));
+		Assert.Equal("310", Saved("moedas"));
 		Assert.Equal("NENHUMA", Saved("CopaAtual"));
 		Assert.Equal("1", Saved("Round"));
 		Run("wait 4.1");

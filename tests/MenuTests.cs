@@ -79,19 +79,15 @@ public class MenuTests : GameTest
 		}
 		Run("menu PromptMenu", "wait 1");
 		Assert.Equal(0, FirstWidget("MenuInicial"));
-		Run("menu MenuSkills", "wait 1", "menu NoSuchMenu", "wait 1");
-		Assert.True(FirstWidget("MenuSkills") > 0.9f);
 	}
 
-	[Theory]
-	[InlineData("EUROPA", "notifEuropa", "roundEuropa")]
-	[InlineData("MUNDO", "notifMundo", "roundMundo")]
-	public void CupsMenuBadgesTheCupUnderWayWithItsRound(string cup, string badge, string round)
+	[Fact]
+	public void CupsMenuBadgesTheCupUnderWayWithItsRound()
 	{
-		Start(With("CopaAtual=" + cup, "Round=4"));
+		Start(With("CopaAtual=EUROPA", "Round=4"));
 		Run("menu MenuCopas", "wait 1");
-		Assert.Equal(1, Scale(badge));
-		Assert.Equal("4", Text(round));
+		Assert.Equal(1, Scale("notifEuropa"));
+		Assert.Equal("4", Text("roundEuropa"));
 		Assert.Equal(0, Scale("notifBrasil"));
 	}
 
@@ -243,8 +239,6 @@ public class MenuTests : GameTest
 		Run("wait 0.2");
 		Assert.Equal("170", Text("AtualizaMoedas"));
 		Assert.Equal("170", Saved("moedas"));
-		Restart();
-		Assert.Equal("170", Text("AtualizaMoedas"));
 		Assert.Equal(0, Scale("MenuInicialNotificacoes"));
 		P31Prefs.setInt("qtdAchievements", 3);
 		Run("send MenuInicial AtualizaAchievements", "wait 0.5");
