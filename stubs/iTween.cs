@@ -13,7 +13,7 @@ public class iTween : MonoBehaviour
 
 	static GameObject cameraFade;
 
-	public string kind;
+	string kind;
 	Hashtable args;
 	float delay, duration, elapsed;
 	bool ignoreTimeScale, pingpong, begun;
