@@ -93,7 +93,7 @@ public class GameplayNGUI : MonoBehaviour
 		
 		// The balance is read back from disk rather than from memory, so the saved value is the
 		// one the reward is added to.
-		moedas = ES2.Load<int>("pinhockey.txt?tag=moedas");
+		moedas = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=moedas");
 		
 		// Example: 120 coins after a EUROPA win saves 170 and shows 170 on the counter.
 		ES2.Save(moedas + plus, "pinhockey.txt?encrypt=true&tag=moedas");
@@ -136,7 +136,7 @@ public class GameplayNGUI : MonoBehaviour
 			break;
 		}
 		
-		moedas = ES2.Load<int>("pinhockey.txt?tag=moedas");
+		moedas = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=moedas");
 		
 		ES2.Save(moedas + plus, "pinhockey.txt?encrypt=true&tag=moedas");
 		OpcoesDeJogo.Instance.moedas = moedas + plus;
@@ -183,7 +183,7 @@ public class GameplayNGUI : MonoBehaviour
 	/// </summary>
 	public void Extratime()
 	{
-		moedas = ES2.Load<int>("pinhockey.txt?tag=moedas");
+		moedas = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=moedas");
 		
 		//Checa se tem dinheiro
 		if (precoExtratime > moedas)
@@ -255,7 +255,7 @@ public class GameplayNGUI : MonoBehaviour
 	/// </summary>
 	public void Continue()
 	{
-		moedas = ES2.Load<int>("pinhockey.txt?tag=moedas");
+		moedas = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=moedas");
 		
 		//Checa se tem dinheiro
 		if (precoContinue > moedas)

@@ -26,7 +26,7 @@ public class GameplayNGUIControle : MonoBehaviour
 	}
 	/// <summary>
 	/// The paid buttons re-enable after 2 seconds, because the no-money prompt keeps the player on
-	/// this screen.
+	/// this screen; Continue only then, as a paid Continue leaves it.
 	/// </summary>
 	public void UsaExtratime()
 	{
@@ -37,7 +37,7 @@ public class GameplayNGUIControle : MonoBehaviour
 	public void UsaContinue()
 	{
 		GetComponent<Collider>().enabled = false;
-		StartCoroutine("LiberaBotao");
+		if(controle.precoContinue > OpcoesDeJogo.Instance.moedas) StartCoroutine("LiberaBotao");
 		controle.Continue();
 	}
 	

@@ -983,7 +983,7 @@ public class Jogo : MonoBehaviour {
 	
 	void OnApplicationQuit () {
 		if(golsP1 < golsP2){
-			Prime31.P31Prefs.setInt("partidasPerdidas",Prime31.P31Prefs.getInt("partidasPerdidas")+1);
+			if(acabou != 1) Prime31.P31Prefs.setInt("partidasPerdidas",Prime31.P31Prefs.getInt("partidasPerdidas")+1);
 			ES2.Save<string>("NENHUMA", "pinhockey.txt?tag=CopaAtual");
 			if(Prime31.PlayGameServices.isSignedIn()){
 				byte[] current = ES2.LoadRaw("pinhockey.txt"); 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class JogoVS : MonoBehaviour
 {
@@ -1103,7 +1104,7 @@ public class JogoVS : MonoBehaviour
 
                 UnitySerializer srlzr = new UnitySerializer();
                 srlzr.Serialize("Som");
-                srlzr.Serialize((Mathf.Abs(collision.relativeVelocity.z) / 50).ToString());
+                srlzr.Serialize((Mathf.Abs(collision.relativeVelocity.z) / 50).ToString(CultureInfo.InvariantCulture));
 
                 byte[] byteArray = srlzr.ByteArray;
 
@@ -1117,7 +1118,7 @@ public class JogoVS : MonoBehaviour
 
                 UnitySerializer srlzr = new UnitySerializer();
                 srlzr.Serialize("Som");
-                srlzr.Serialize((Mathf.Abs(collision.relativeVelocity.z) / 50).ToString());
+                srlzr.Serialize((Mathf.Abs(collision.relativeVelocity.z) / 50).ToString(CultureInfo.InvariantCulture));
 
                 byte[] byteArray = srlzr.ByteArray;
 
@@ -1131,7 +1132,7 @@ public class JogoVS : MonoBehaviour
 
                 UnitySerializer srlzr = new UnitySerializer();
                 srlzr.Serialize("Som");
-                srlzr.Serialize((Mathf.Abs(collision.relativeVelocity.z) / 50).ToString());
+                srlzr.Serialize((Mathf.Abs(collision.relativeVelocity.z) / 50).ToString(CultureInfo.InvariantCulture));
 
                 byte[] byteArray = srlzr.ByteArray;
 
@@ -1145,7 +1146,7 @@ public class JogoVS : MonoBehaviour
 
                 UnitySerializer srlzr = new UnitySerializer();
                 srlzr.Serialize("Som");
-                srlzr.Serialize((Mathf.Abs(collision.relativeVelocity.z) / 50).ToString());
+                srlzr.Serialize((Mathf.Abs(collision.relativeVelocity.z) / 50).ToString(CultureInfo.InvariantCulture));
 
                 byte[] byteArray = srlzr.ByteArray;
 
@@ -1159,7 +1160,7 @@ public class JogoVS : MonoBehaviour
 
                 UnitySerializer srlzr = new UnitySerializer();
                 srlzr.Serialize("Som");
-                srlzr.Serialize((Mathf.Abs(collision.relativeVelocity.z) / 50).ToString());
+                srlzr.Serialize((Mathf.Abs(collision.relativeVelocity.z) / 50).ToString(CultureInfo.InvariantCulture));
 
                 byte[] byteArray = srlzr.ByteArray;
 
@@ -1173,7 +1174,7 @@ public class JogoVS : MonoBehaviour
 
                 UnitySerializer srlzr = new UnitySerializer();
                 srlzr.Serialize("Som");
-                srlzr.Serialize((Mathf.Abs(collision.relativeVelocity.z) / 50).ToString());
+                srlzr.Serialize((Mathf.Abs(collision.relativeVelocity.z) / 50).ToString(CultureInfo.InvariantCulture));
 
                 byte[] byteArray = srlzr.ByteArray;
 
@@ -1190,7 +1191,7 @@ public class JogoVS : MonoBehaviour
 
     public void Som(string qualVolume)
     {
-        audioBate.volume = float.Parse(qualVolume);
+        audioBate.volume = float.Parse(qualVolume, CultureInfo.InvariantCulture);
         audioBate.Play();
     }
 
@@ -1257,6 +1258,7 @@ public class JogoVS : MonoBehaviour
             trail.enabled = false;
 
             Destroy(fogoCopia);
+            resetaFogo();
             particulas1.emit = false;
 
             camScriptVS.ligado = 1;
@@ -1302,6 +1304,7 @@ public class JogoVS : MonoBehaviour
         trail.enabled = false;
 
         Destroy(fogoCopia);
+        resetaFogo();
 
         camScriptVS.ligado = 1;
     }
@@ -1475,12 +1478,12 @@ public class JogoVS : MonoBehaviour
 
                 if (!OpcoesDeJogo.Instance.CHALLENGE)
                 {
-                    moedas = ES2.Load<int>("pinhockey.txt?tag=moedas");
+                    moedas = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=moedas");
                     ES2.Save<int>((moedas + OpcoesDeJogo.Instance.ODpremio), "pinhockey.txt?encrypt=true&tag=moedas");
                     OpcoesDeJogo.Instance.moedas = moedas + OpcoesDeJogo.Instance.ODpremio;
                     AtualizaMoedas.Instance.Atualiza();
 
-                    pontos = ES2.Load<int>("pinhockey.txt?tag=pontos");
+                    pontos = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=pontos");
                     ES2.Save<int>((pontos + OpcoesDeJogo.Instance.ODpontos), "pinhockey.txt?encrypt=true&tag=pontos");
                     OpcoesDeJogo.Instance.pontos = pontos + OpcoesDeJogo.Instance.ODpontos;
 
@@ -1576,7 +1579,7 @@ public class JogoVS : MonoBehaviour
 
                 if (!OpcoesDeJogo.Instance.CHALLENGE)
                 {
-                    pontos = ES2.Load<int>("pinhockey.txt?tag=pontos");
+                    pontos = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=pontos");
                     if (pontos - OpcoesDeJogo.Instance.ODpontosDerrota >= 0)
                     {
                         ES2.Save<int>((pontos - OpcoesDeJogo.Instance.ODpontosDerrota), "pinhockey.txt?encrypt=true&tag=pontos");
@@ -1620,12 +1623,12 @@ public class JogoVS : MonoBehaviour
 
                 if (!OpcoesDeJogo.Instance.CHALLENGE)
                 {
-                    moedas = ES2.Load<int>("pinhockey.txt?tag=moedas");
+                    moedas = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=moedas");
                     ES2.Save<int>((moedas + OpcoesDeJogo.Instance.ODpremio), "pinhockey.txt?encrypt=true&tag=moedas");
                     OpcoesDeJogo.Instance.moedas = moedas + OpcoesDeJogo.Instance.ODpremio;
                     AtualizaMoedas.Instance.Atualiza();
 
-                    pontos = ES2.Load<int>("pinhockey.txt?tag=pontos");
+                    pontos = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=pontos");
                     ES2.Save<int>((pontos + OpcoesDeJogo.Instance.ODpontos), "pinhockey.txt?encrypt=true&tag=pontos");
                     OpcoesDeJogo.Instance.pontos = pontos + OpcoesDeJogo.Instance.ODpontos;
 
@@ -1720,7 +1723,7 @@ public class JogoVS : MonoBehaviour
 
                 if (!OpcoesDeJogo.Instance.CHALLENGE)
                 {
-                    pontos = ES2.Load<int>("pinhockey.txt?tag=pontos");
+                    pontos = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=pontos");
                     if (pontos - OpcoesDeJogo.Instance.ODpontosDerrota >= 0)
                     {
                         ES2.Save<int>((pontos - OpcoesDeJogo.Instance.ODpontosDerrota), "pinhockey.txt?encrypt=true&tag=pontos");
@@ -1799,12 +1802,12 @@ public class JogoVS : MonoBehaviour
 
         if (!OpcoesDeJogo.Instance.CHALLENGE)
         {
-            moedas = ES2.Load<int>("pinhockey.txt?tag=moedas");
+            moedas = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=moedas");
             ES2.Save<int>((moedas + OpcoesDeJogo.Instance.ODpremio), "pinhockey.txt?encrypt=true&tag=moedas");
             OpcoesDeJogo.Instance.moedas = moedas + OpcoesDeJogo.Instance.ODpremio;
             AtualizaMoedas.Instance.Atualiza();
 
-            pontos = ES2.Load<int>("pinhockey.txt?tag=pontos");
+            pontos = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=pontos");
             ES2.Save<int>((pontos + OpcoesDeJogo.Instance.ODpontos), "pinhockey.txt?encrypt=true&tag=pontos");
             OpcoesDeJogo.Instance.pontos = pontos + OpcoesDeJogo.Instance.ODpontos;
 
@@ -1909,9 +1912,9 @@ public class JogoVS : MonoBehaviour
 
     void OnApplicationPause(bool paused)
     {
-        if (!OpcoesDeJogo.Instance.CPU && acabou != 1 && jaPerdeu != 1)
+        if (!OpcoesDeJogo.Instance.CPU && acabou != 1)
         {
-            jaPerdeu = 1;
+            acabou = jaPerdeu = 1;
 
             Prime31.P31Prefs.setInt("partidasPerdidasMP", Prime31.P31Prefs.getInt("partidasPerdidasMP") + 1);
 
@@ -1921,7 +1924,7 @@ public class JogoVS : MonoBehaviour
                 {
                     if (golsP1 < golsP2)
                     {
-                        pontos = ES2.Load<int>("pinhockey.txt?tag=pontos");
+                        pontos = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=pontos");
                         if (pontos - OpcoesDeJogo.Instance.ODpontosDerrota >= 0)
                         {
                             ES2.Save<int>((pontos - OpcoesDeJogo.Instance.ODpontosDerrota), "pinhockey.txt?encrypt=true&tag=pontos");
@@ -1943,7 +1946,7 @@ public class JogoVS : MonoBehaviour
                 {
                     if (golsP1 > golsP2)
                     {
-                        pontos = ES2.Load<int>("pinhockey.txt?tag=pontos");
+                        pontos = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=pontos");
                         if (pontos - OpcoesDeJogo.Instance.ODpontosDerrota >= 0)
                         {
                             ES2.Save<int>((pontos - OpcoesDeJogo.Instance.ODpontosDerrota), "pinhockey.txt?encrypt=true&tag=pontos");

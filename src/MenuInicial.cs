@@ -218,7 +218,7 @@ public class MenuInicial : MonoBehaviour {
 		
 		yield return new WaitForSeconds(2f);
 		
-		int moedas = ES2.Load<int>("pinhockey.txt?tag=moedas");
+		int moedas = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=moedas");
 		ES2.Save<int>(moedas + 50, "pinhockey.txt?encrypt=true&tag=moedas");				
 		OpcoesDeJogo.Instance.moedas = moedas + 50; 
 		AtualizaMoedas.Instance.Atualiza();	

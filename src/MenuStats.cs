@@ -69,7 +69,7 @@ public class MenuStats : MonoBehaviour
 		
 		// Points and best division come from the ES2 file, while the match and goal counts come
 		// from P31Prefs. The keys must match the ones the writers use.
-		TotalPoints.text = ES2.Load<int>("pinhockey.txt?tag=pontos").ToString();
+		TotalPoints.text = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=pontos").ToString();
 		
 		HigherDivision.text = ES2.Load<int>("pinhockey.txt?tag=DivisaoAtual").ToString();
 		
@@ -108,17 +108,17 @@ public class MenuStats : MonoBehaviour
 		{
 			if(score.playerId == idGPGS)
 			{	
-				// Ranks 1, 2 and 3 get st, nd and rd. Every other rank gets th, for example 4
-				// becomes "4th".
-				if(score.rank.ToString() == "1")
+				// Ranks ending in 1, 2 and 3 get st, nd and rd, but 11 to 13 get th like every
+				// other rank, for example 4 becomes "4th" and 22 "22nd".
+				if(score.rank % 10 == 1 && score.rank % 100 != 11)
 				{
 					WorldRanking.text = score.rank+"st";
 				}
-				else if(score.rank.ToString() == "2")
+				else if(score.rank % 10 == 2 && score.rank % 100 != 12)
 				{	
 					WorldRanking.text = score.rank+"nd";
 				}
-				else if(score.rank.ToString() == "3")
+				else if(score.rank % 10 == 3 && score.rank % 100 != 13)
 				{	
 					WorldRanking.text = score.rank+"rd";
 				}

@@ -43,8 +43,8 @@ public class OpcoesDeJogo : MonoBehaviour {
 		if (!ES2.Exists("pinhockey.txt"))
 			PrimeiroAcesso();
 
-		moedas = ES2.Load<int>(Funcoes.dataPath + "tag=moedas");
-		pontos = ES2.Load<int>(Funcoes.dataPath + "tag=pontos");
+		moedas = ES2.Load<int>(Funcoes.dataPath + "encrypt=true&tag=moedas");
+		pontos = ES2.Load<int>(Funcoes.dataPath + "encrypt=true&tag=pontos");
 		skill1 = ES2.Load<int>(Funcoes.dataPath + "tag=skill1");
 		skill2 = ES2.Load<int>(Funcoes.dataPath + "tag=skill2");
 		skill3 = ES2.Load<int>(Funcoes.dataPath + "tag=skill3");

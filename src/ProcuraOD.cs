@@ -129,7 +129,7 @@ public void playerConnected( string playerId )
 		iTween.ScaleTo(promptBusca,iTween.Hash("scale",new Vector3(0,0,1),"time",0.5f,"easeType","easeInBack"));
 		OpcoesDeJogo.Instance.MULTIPLAYER = true;
 		
-		int moedasAtuais = ES2.Load<int>("pinhockey.txt?tag=moedas");
+		int moedasAtuais = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=moedas");
 		// The stake is taken as soon as an opponent connects, before the match starts; no lower
 		// bound on coins is checked here.
 		ES2.Save(moedasAtuais - OpcoesDeJogo.Instance.ODaposta,"pinhockey.txt?encrypt=true&tag=moedas");
@@ -209,7 +209,7 @@ public void onRoomConnectedEvent( GPGRoom room, GPGRoomUpdateStatus status )
 								
 								//MOEDAS
 								
-								int moedasAtuais = ES2.Load<int>("pinhockey.txt?tag=moedas");
+								int moedasAtuais = ES2.Load<int>("pinhockey.txt?encrypt=true&tag=moedas");
 								ES2.Save(moedasAtuais - OpcoesDeJogo.Instance.ODaposta,"pinhockey.txt?encrypt=true&tag=moedas");
 								OpcoesDeJogo.Instance.moedas = moedasAtuais - OpcoesDeJogo.Instance.ODaposta;
 								AtualizaMoedas.Instance.comSom = false;

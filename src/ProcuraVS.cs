@@ -220,7 +220,7 @@ public class ProcuraVS : MonoBehaviour {
 		}
 	}
 	void OnApplicationPause(bool paused) {
-        if (perderPontos==1){
+        if (perderPontos==1 && jaPerdeu==0){
 			StopCoroutine("IniciaJogo");
 			CancelInvoke("CronometroInicio");
 			tempoInicio=5;

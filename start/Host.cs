@@ -119,7 +119,8 @@ public static class Host
 				var speed = w.Length > 2 ? float.Parse(w[2], CultureInfo.InvariantCulture) : 10;
 				Find("Bola").SendMessage("OnCollisionEnter", new Collision { gameObject = Touch(w[1]), relativeVelocity = new Vector3(0, 0, speed) }, SendMessageOptions.DontRequireReceiver);
 				break;
-			case "pause": ToScripts("OnApplicationPause", true); break;
+			// The app is away: its frame ends only once it comes back, as a level asked for now loads then.
+			case "pause": ToScripts("OnApplicationPause", true); return;
 			case "resume": ToScripts("OnApplicationPause", false); break;
 			case "quit": ToScripts("OnApplicationQuit", null); break;
 			case "signin": PlayGameServices.player = new GPGPlayerInfo { playerId = w[1], name = w.Length > 2 ? w[2] : w[1] }; break;

@@ -312,8 +312,12 @@ public class MatchTests : GameTest
 		Match();
 		Run("quit");
 		Assert.Equal(0, P31Prefs.getInt("partidasPerdidas"));
+		Shoot(60);
 		Run("trigger Gol1", "quit");
 		Assert.Equal(1, P31Prefs.getInt("partidasPerdidas"));
 		Assert.Equal("NENHUMA", Saved("CopaAtual"));
+		Run("wait 330", "quit");
+		Assert.True(Scale("promptLose") > 0.9f);
+		Assert.Equal(2, P31Prefs.getInt("partidasPerdidas"));
 	}
 }

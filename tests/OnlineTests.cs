@@ -125,6 +125,7 @@ public class OnlineTests : GameTest
 		Run("room message s:Vira", "wait 0.6");
 		Assert.Equal(2, Jogo.jogador);
 		Assert.True(Scale("NGUIchute") > 0.9f);
+		Jogo.forca = 149;
 		Run("send Bola Chute");
 		Assert.Contains("AdicionaFogo", Sent());
 		Assert.True(Get<Rigidbody>("Bola").velocity.z < 0);
@@ -219,7 +220,7 @@ public class OnlineTests : GameTest
 		Run("key Escape", "wait 0.6");
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(AudioListener.pause);
-		Run("trigger Gol1", "wait 1", "pause");
+		Run("trigger Gol1", "wait 1", "pause", "room disconnected");
 		Assert.Equal("110", Saved("pontos"));
 		Assert.Equal("leaveRoom", GPGMultiplayer.requests.Last());
 		Assert.Equal(1, P31Prefs.getInt("partidasPerdidasMP"));

@@ -170,7 +170,7 @@ public class SearchTests : GameTest
 		Run("signin me", "menu MenuOnlineDivision", "send ConvidaAmigoVS Convida", "room failed", "wait 1");
 		Assert.Equal(0, Scale("MenuDisivionSelo"));
 		Assert.Empty(GPGMultiplayer.outbox);
-		Run("room connected", "pause");
+		Run("room connected", "pause", "resume");
 		Assert.Equal(1, P31Prefs.getInt("partidasPerdidasMP"));
 		Assert.Equal(new[] { "Menu", "Menu" }, Host.levels);
 	}
