@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 using System.Globalization;
 
 public class JogoVS : MonoBehaviour
@@ -183,8 +182,6 @@ public class JogoVS : MonoBehaviour
 
     float tempoOrgao;
     int jaTocouOrgao = 0;
-
-    private static Dictionary<string, int> hj;
 
     void OnEnable()
     {
@@ -1324,7 +1321,7 @@ public class JogoVS : MonoBehaviour
 
         travado = 1;
 
-        float cale = 0;
+        float rndForca = 0;
 
         particulasTacada.transform.position = transform.position;
         particulasTacada.transform.localEulerAngles = new Vector3(0, cam.transform.localEulerAngles.y, 0);
@@ -1334,30 +1331,30 @@ public class JogoVS : MonoBehaviour
         {
             fogoCopia.GetComponent<ParticleSystem>().Play();
 
-            cale = UnityEngine.Random.Range(forca2, forca3);
+            rndForca = UnityEngine.Random.Range(forca2, forca3);
             audioTiro.Play();
-            GetComponent<Rigidbody>().AddForce(cam.transform.forward.x * (forca * 1.25f), forca / cale, cam.transform.forward.z * (forca * 1.25f), ForceMode.Impulse);
+            GetComponent<Rigidbody>().AddForce(cam.transform.forward.x * (forca * 1.25f), forca / rndForca, cam.transform.forward.z * (forca * 1.25f), ForceMode.Impulse);
         }
         else if (forca > 130)
         {
             trail.enabled = true;
 
-            cale = UnityEngine.Random.Range(forca1, forca4);
-            GetComponent<Rigidbody>().AddForce(cam.transform.forward.x * (forca * 1.25f), forca / cale, cam.transform.forward.z * (forca * 1.25f), ForceMode.Impulse);
+            rndForca = UnityEngine.Random.Range(forca1, forca4);
+            GetComponent<Rigidbody>().AddForce(cam.transform.forward.x * (forca * 1.25f), forca / rndForca, cam.transform.forward.z * (forca * 1.25f), ForceMode.Impulse);
         }
         else if (forca > 90)
         {
             trail.enabled = false;
 
-            cale = UnityEngine.Random.Range(forca2, forca5);
-            GetComponent<Rigidbody>().AddForce(cam.transform.forward.x * (forca * 1.25f), forca / cale, cam.transform.forward.z * (forca * 1.25f), ForceMode.Impulse);
+            rndForca = UnityEngine.Random.Range(forca2, forca5);
+            GetComponent<Rigidbody>().AddForce(cam.transform.forward.x * (forca * 1.25f), forca / rndForca, cam.transform.forward.z * (forca * 1.25f), ForceMode.Impulse);
         }
         else
         {
             trail.enabled = false;
 
-            cale = UnityEngine.Random.Range(forca2, forca3);
-            GetComponent<Rigidbody>().AddForce(cam.transform.forward.x * (forca * 1.25f), forca / cale, cam.transform.forward.z * (forca * 1.25f), ForceMode.Impulse);
+            rndForca = UnityEngine.Random.Range(forca2, forca3);
+            GetComponent<Rigidbody>().AddForce(cam.transform.forward.x * (forca * 1.25f), forca / rndForca, cam.transform.forward.z * (forca * 1.25f), ForceMode.Impulse);
         }
 
         UnitySerializer srlzr = new UnitySerializer();
@@ -2002,25 +1999,10 @@ public class JogoVS : MonoBehaviour
 
                 if (jogador != meuJogador)
                 {
-                    Quaternion camQuan = srlzr.DeserializeQuaternion();
-                    {
-                        cam.rotation = camQuan;
-                    }
-
-                    Vector3 posit = srlzr.DeserializeVector3();
-                    {
-                        cam.position = posit;
-                    }
-
-                    float timeSe = srlzr.DeserializeFloat();
-                    {
-                        t = timeSe;
-                    }
-
-                    float barraSe = srlzr.DeserializeFloat();
-                    {
-                        barraTempoChuteOP.fillAmount = barraSe;
-                    }
+                    cam.rotation = srlzr.DeserializeQuaternion();
+                    cam.position = srlzr.DeserializeVector3();
+                    t = srlzr.DeserializeFloat();
+                    barraTempoChuteOP.fillAmount = srlzr.DeserializeFloat();
 
                     Vector3 puckPosit = srlzr.DeserializeVector3();
 
