@@ -232,10 +232,10 @@ void receivedRawData(string playerId, byte[] data)
 	{
 		UnitySerializer deserializer = new UnitySerializer(data);
 		
-		int k = deserializer.DeserializeInt();
+		int sorteioAdversario = deserializer.DeserializeInt();
 		
 		// A tie makes both sides client; each side compares against its own draw.
-		if (k < OpcoesDeJogo.Instance.SorteioServer)
+		if (sorteioAdversario < OpcoesDeJogo.Instance.SorteioServer)
 			OpcoesDeJogo.Instance.SERVER = true;
 		else
 			OpcoesDeJogo.Instance.SERVER = false;
@@ -281,9 +281,9 @@ void onRealTimeMessageReceivedEvent( string senderParticipantId, byte[] data )
 	{
 		UnitySerializer deserializer = new UnitySerializer(data);
 		
-		int k = deserializer.DeserializeInt();
+		int sorteioAdversario = deserializer.DeserializeInt();
 		
-		if (k < OpcoesDeJogo.Instance.SorteioServer)
+		if (sorteioAdversario < OpcoesDeJogo.Instance.SorteioServer)
 			OpcoesDeJogo.Instance.SERVER = true;
 		else
 			OpcoesDeJogo.Instance.SERVER = false;

@@ -120,23 +120,23 @@ public class ProcuraVS : MonoBehaviour {
 		AnimaPrompts.Instance.PoePrompt();
 	}
 	/// <summary>
-	/// Fields must be read in the order the sender wrote them: draw, division, team, four skills,
+	/// Fields must be read in the order the sender wrote them: draw, points, team, four skills,
 	/// name, stage.
 	/// </summary>
 	void receivedRawData(string playerId,byte[] data){
 		UnitySerializer ser = new UnitySerializer(data);
-		int sortei=ser.DeserializeInt();
-		// The lower draw becomes server.
-		if(sortei<OpcoesDeJogo.Instance.SorteioServer){
+		int sorteioAdversario=ser.DeserializeInt();
+		// The higher draw becomes server.
+		if(sorteioAdversario<OpcoesDeJogo.Instance.SorteioServer){
 			OpcoesDeJogo.Instance.SERVER=true;
 		}else{
 			OpcoesDeJogo.Instance.SERVER=false;
 		}
-		int divisaoAdversario=ser.DeserializeInt();
-		if (divisaoAdversario>0){
+		int pontosAdversario=ser.DeserializeInt();
+		if (pontosAdversario>0){
 			// Integer division, so 350 gives 10 - 3 = 7; a value of 0 or below keeps the previous
 			// division.
-			divisaoOP=(int)(10-Mathf.Floor(divisaoAdversario/100));
+			divisaoOP=(int)(10-Mathf.Floor(pontosAdversario/100));
 		}
 		SeloOP.GetComponent<CoresDivisions>().MudaCorOP(divisaoOP);
 		divisaoTextoOP.text=divisaoOP.ToString();
