@@ -270,18 +270,18 @@ public class MenuBolas : MonoBehaviour
 	/// </summary>
 	private void VerificaBolas()
 	{
-		int num = ES2.Load<int>("pinhockey.txt?tag=contagemBolas");
-		for (int i = 1; i <= num; i++)
+		int contagemBolas = ES2.Load<int>("pinhockey.txt?tag=contagemBolas");
+		for (int i = 1; i <= contagemBolas; i++)
 		{
 			// Each saved number must match scene objects named CompradoBola{n} and Bola{n}Valor;
 			// for example, bola2 = 4 targets CompradoBola4 and Bola4Valor. If the object is
 			// missing, Find returns null and the next call throws.
 			GameObject.Find("CompradoBola" + ES2.Load<int>("pinhockey.txt?tag=bola" + i)).GetComponent<UISprite>().enabled = false;
-			GameObject gameObject = GameObject.Find("Bola" + ES2.Load<int>("pinhockey.txt?tag=bola" + i) + "Valor");
+			GameObject valorBola = GameObject.Find("Bola" + ES2.Load<int>("pinhockey.txt?tag=bola" + i) + "Valor");
 			// The tween is stopped first so a grow-in already running cannot scale the hidden
 			// price back up.
-			iTween.Stop(gameObject);
-			gameObject.transform.localScale = Vector3.zero;
+			iTween.Stop(valorBola);
+			valorBola.transform.localScale = Vector3.zero;
 		}
 		// This runs after the loop has turned off the mark of every owned ball, so among them only
 		// the ball in use shows it.

@@ -151,31 +151,31 @@ public class MenuCompraEuropa : MonoBehaviour
 	/// </summary>
 	private void VerificaTimes()
 	{
-		int num = ES2.Load<int>("pinhockey.txt?tag=contagemTimes");
-		if (num > 9)
+		int contagemTimes = ES2.Load<int>("pinhockey.txt?tag=contagemTimes");
+		if (contagemTimes > 9)
 		{
-			for (int i = 1; i <= num; i++)
+			for (int i = 1; i <= contagemTimes; i++)
 			{
-				string text = ES2.Load<string>("pinhockey.txt?tag=time" + i);
+				string nomeTime = ES2.Load<string>("pinhockey.txt?tag=time" + i);
 				// Find also accepts a path and returns the last object in it. The name check
 				// therefore skips entries whose found object has a different name. Names with no
 				// object are skipped too.
-				if (GameObject.Find(text) && text == GameObject.Find(text).name)
+				if (GameObject.Find(nomeTime) && nomeTime == GameObject.Find(nomeTime).name)
 				{
-					GameObject gameObject = GameObject.Find(text);
+					GameObject TimeBotao = GameObject.Find(nomeTime);
 					// With the collider off, NGUI no longer sends clicks to the bought team.
-					gameObject.GetComponent<Collider>().enabled = false;
+					TimeBotao.GetComponent<Collider>().enabled = false;
 					// Only direct children are checked. TimeValor is collapsed and Comprado's
 					// sprite is shown.
-					foreach (Transform transform in gameObject.transform)
+					foreach (Transform child in TimeBotao.transform)
 					{
-						if (transform.name == "TimeValor")
+						if (child.name == "TimeValor")
 						{
-							transform.transform.localScale = Vector3.zero;
+							child.localScale = Vector3.zero;
 						}
-						if (transform.name == "Comprado")
+						if (child.name == "Comprado")
 						{
-							transform.GetComponent<UISprite>().enabled = true;
+							child.GetComponent<UISprite>().enabled = true;
 						}
 					}
 				}

@@ -151,31 +151,31 @@ public class MenuCompraMundo : MonoBehaviour
 	/// </summary>
 	private void VerificaTimes()
 	{
-		int num = ES2.Load<int>("pinhockey.txt?tag=contagemTimes");
-		if (num > 9)
+		int contagemTimes = ES2.Load<int>("pinhockey.txt?tag=contagemTimes");
+		if (contagemTimes > 9)
 		{
-			for (int i = 1; i <= num; i++)
+			for (int i = 1; i <= contagemTimes; i++)
 			{
-				string text = ES2.Load<string>("pinhockey.txt?tag=time" + i);
+				string nomeTime = ES2.Load<string>("pinhockey.txt?tag=time" + i);
 				// The found object must carry exactly the saved name. A path-style entry resolves
 				// to an object with another name and is skipped, as are names with no object.
-				if (GameObject.Find(text) && text == GameObject.Find(text).name)
+				if (GameObject.Find(nomeTime) && nomeTime == GameObject.Find(nomeTime).name)
 				{
-					GameObject gameObject = GameObject.Find(text);
+					GameObject TimeBotao = GameObject.Find(nomeTime);
 					// Disabling the collider keeps NGUI from delivering clicks to a team already
 					// bought.
-					gameObject.GetComponent<Collider>().enabled = false;
+					TimeBotao.GetComponent<Collider>().enabled = false;
 					// Only direct children are searched: TimeValor is collapsed and the Comprado
 					// sprite is turned on.
-					foreach (Transform transform in gameObject.transform)
+					foreach (Transform child in TimeBotao.transform)
 					{
-						if (transform.name == "TimeValor")
+						if (child.name == "TimeValor")
 						{
-							transform.transform.localScale = Vector3.zero;
+							child.localScale = Vector3.zero;
 						}
-						if (transform.name == "Comprado")
+						if (child.name == "Comprado")
 						{
-							transform.GetComponent<UISprite>().enabled = true;
+							child.GetComponent<UISprite>().enabled = true;
 						}
 					}
 				}

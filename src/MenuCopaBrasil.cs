@@ -50,11 +50,11 @@ public class MenuCopaBrasil : MonoBehaviour {
 		if(contador >9){
 			// Saved team keys are numbered from 1 to contagemTimes inclusive.
 			for(int count = 1; count <= contador; count ++){
-				string tag = ES2.Load<string>(Funcoes.dataPath + "tag=" + "time" + count.ToString());
+				string nomeTime = ES2.Load<string>(Funcoes.dataPath + "tag=" + "time" + count.ToString());
 				// A team with no button in this scene is skipped, so the loop tolerates teams that
 				// don't take part in this cup.
-				if((GameObject.Find(tag + "TOUR")) && (tag + "TOUR" == GameObject.Find(tag + "TOUR").name)){
-					GameObject TimeBotao = GameObject.Find(tag + "TOUR");
+				if((GameObject.Find(nomeTime + "TOUR")) && (nomeTime + "TOUR" == GameObject.Find(nomeTime + "TOUR").name)){
+					GameObject TimeBotao = GameObject.Find(nomeTime + "TOUR");
 					TimeBotao.GetComponent<EscolheTime>().usar = 1;
 					foreach(Transform child in TimeBotao.transform){
 						if(child.name == "Cadeado"){child.GetComponent<UISprite>().enabled = false;}

@@ -43,13 +43,13 @@ public class MenuCopaMundo : MonoBehaviour {
 		int contador = ES2.Load<int>(Funcoes.dataPath + "tag=" + "contagemTimes");
 		if(contador >9){
 			for(int count = 1; count <= contador; count ++){
-				string tag = ES2.Load<string>(Funcoes.dataPath + "tag=" + "time" + count.ToString());
+				string nomeTime = ES2.Load<string>(Funcoes.dataPath + "tag=" + "time" + count.ToString());
 				// Teams whose button is not in this scene are skipped.
-				if((GameObject.Find(tag + "TOUR")) && (tag + "TOUR" == GameObject.Find(tag + "TOUR").name)){
-					GameObject TimeBotao = GameObject.Find(tag + "TOUR");
+				if((GameObject.Find(nomeTime + "TOUR")) && (nomeTime + "TOUR" == GameObject.Find(nomeTime + "TOUR").name)){
+					GameObject TimeBotao = GameObject.Find(nomeTime + "TOUR");
 					TimeBotao.GetComponent<EscolheTime>().usar = 1;
 					foreach(Transform child in TimeBotao.transform){
-						if(child.name == "Cadeado"){child.GetComponent<UISprite>().enabled = false;;}
+						if(child.name == "Cadeado"){child.GetComponent<UISprite>().enabled = false;}
 					}
 				}
 			}
