@@ -818,10 +818,8 @@ public class Jogo : MonoBehaviour {
 
 	private string ConvertTimeToString () {
 
-        float currentTime = t;
- 
-        int minutes = Mathf.FloorToInt((currentTime) % 3600 / 60);
-        int seconds = Mathf.FloorToInt(currentTime)% 60;
+        int minutes = Mathf.FloorToInt(t % 3600 / 60);
+        int seconds = Mathf.FloorToInt(t)% 60;
 		return minutes.ToString("00") +":"+ seconds.ToString("00");
     }
 	

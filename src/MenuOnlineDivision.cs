@@ -46,12 +46,12 @@ public class MenuOnlineDivision : MonoBehaviour {
 		
 		// The active team slot number is read first and used to build the key of the team name,
 		// e.g. slot 2 reads tag time2.
-		string mudaTime = ES2.Load<string>("pinhockey.txt?tag=time" + ES2.Load<int>("pinhockey.txt?tag=timeEmUso").ToString());
+		string nomeTime = ES2.Load<string>("pinhockey.txt?tag=time" + ES2.Load<int>("pinhockey.txt?tag=timeEmUso").ToString());
 
 
-		MenuDivisionEscudo.GetComponent<UISprite> ().spriteName = "TIME-" + mudaTime;
+		MenuDivisionEscudo.GetComponent<UISprite> ().spriteName = "TIME-" + nomeTime;
 
-		OpcoesDeJogo.Instance.TIMEP1 = mudaTime;
+		OpcoesDeJogo.Instance.TIMEP1 = nomeTime;
 		
 		MenuDisivionSeloCor.GetComponent<CoresDivisions>().MudaCor();
 		MenuDisivionSeloNumero.GetComponent<UILabel>().text = OpcoesDeJogo.Instance.divisao.ToString();
@@ -113,7 +113,7 @@ public class MenuOnlineDivision : MonoBehaviour {
 
 		// Points are submitted to the leaderboard on every opening while signed in.
 		if (PlayGameServices.isSignedIn()){
-			PlayGameServices.submitScore("LEADERBOARD_POINTS_ID", (long)OpcoesDeJogo.Instance.pontos, string.Empty);
+			PlayGameServices.submitScore("LEADERBOARD_POINTS_ID", OpcoesDeJogo.Instance.pontos, string.Empty);
 		}
 	}
 
