@@ -1,4 +1,4 @@
-// The match scene against the CPU (P1 to P11), from the start: options as a cup leaves them.
+// The match scene against the CPU, from the start: options as a cup leaves them.
 using System.Linq;
 using Prime31;
 using UnityEngine;

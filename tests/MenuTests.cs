@@ -1,4 +1,4 @@
-// The menu scene's jobs (M1 to M17), each from the start.
+// The menu scene, each menu from the start.
 using System.Linq;
 using System.Reflection;
 using DeadMosquito.AndroidGoodies;

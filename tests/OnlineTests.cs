@@ -1,4 +1,4 @@
-// The online match (V1 to V4), from the start: options as the division search leaves them.
+// The online match, from the start: options as the division search leaves them.
 using System.Linq;
 using Prime31;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The online division search (M15), the friend challenge (M16) and the opponent-left prompt (M17).
+// The online division search, the friend challenge and the opponent-left prompt.
 using System.Linq;
 using Prime31;
 using UnityEngine;
