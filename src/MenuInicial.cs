@@ -112,7 +112,6 @@ public class MenuInicial : MonoBehaviour {
 		MenuInicialTexto2.transform.localScale = Vector3.zero;
 		MenuInicialTexto3.transform.localScale = Vector3.zero;
 		MenuInicialTexto4.transform.localScale = Vector3.zero;
-		MenuInicialTexto4.transform.localScale = Vector3.zero;
 		MenuInicialBotaoConfig.transform.localScale = Vector3.zero;
 		MenuInicialBotaoStats.transform.localScale = Vector3.zero;
 		MenuInicialBotaoAchievements.transform.localScale = Vector3.zero;

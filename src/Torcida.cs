@@ -11,7 +11,6 @@ public class Torcida : MonoBehaviour {
 	void Start () {
 		
 	enabled = false;
-	enabled = false;
 	
 	}
 
